@@ -138,7 +138,7 @@ public static class SceneZero
         return g;
     }
 
-    // A knife rests at local y 4 and strikes down to 2.1; its trigger box then reaches the hand's height.
+    // A knife rests at local y 4 and strikes down to 2.1; its trigger box reaches the hand from 3 down.
     static GameObject Knife(Transform g, string suffix, Vector3 at)
     {
         Make("Rope_Start" + suffix, g, at + new Vector3(0, 8, 0)).AddComponent<LineRenderer>();
@@ -146,7 +146,7 @@ public static class SceneZero
         knife.AddComponent<AudioSource>();
         BoxCollider box = knife.AddComponent<BoxCollider>();
         box.isTrigger = true;
-        box.size = new Vector3(3, 0.5f, 3);
+        box.size = new Vector3(3, 1.5f, 3);
         Make("Rope_End", knife.transform, new Vector3(0, 0.5f, 0));
         Make("Blood", knife.transform, active: false);
         return knife;

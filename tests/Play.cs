@@ -43,6 +43,25 @@ public abstract class Play : IDisposable
         return Find(path).GetComponent<Text>().text;
     }
 
+    protected static Image Gauge
+    {
+        get { return Manager._GuillotineCtrl.transform.Find("Tip/KnifeDownTip/KnifeDownTipImage").GetComponent<Image>(); }
+    }
+
+    // Runs frames until the knife's gauge shows at least this much time left.
+    protected static void WaitForGauge(float fill)
+    {
+        for (int i = 0; i < 900 && (Gauge.fillAmount < fill || !Manager.IsStart); i++) Game.Wait(1 / 60f);
+    }
+
+    protected void Started(params (string key, int value)[] saved)
+    {
+        Boot(saved);
+        Game.Wait(2);
+        Game.Click("StartButton");
+        WaitForGauge(0.9f);
+    }
+
     public virtual void Dispose()
     {
         Console.SetOut(standard);
