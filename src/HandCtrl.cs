@@ -181,9 +181,11 @@ public class HandCtrl : MonoBehaviour
             GetNewMoney.transform.DORotate(new Vector3(0, -64 + Random.Range(-20, 20), 0), 0);
             GetedMoney.Add(GetNewMoney);
 
-            _GuillotineCtrl.MoneyMoveToTable();
-
+            // Scored before the pile is checked, so the last bill counts in the Best that the round's
+            // end saves.
             GetMoneyTip();
+
+            _GuillotineCtrl.MoneyMoveToTable();
         }
     }
 
