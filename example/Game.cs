@@ -88,6 +88,7 @@ public static class Game
         foreach (Image image in Object.FindObjectsOfType<Image>().Where(i => i.transform.parent.name != "AllHandsImage"))
         {
             s.Append("image ").Append(Path(image.transform)).Append(": ").Append(image.sprite == null ? "-" : image.sprite.name).Append(Tint(image.color));
+            if (image.transform.localPosition.y != 0) s.AppendFormat(CultureInfo.InvariantCulture, " at y {0:F0}", image.transform.localPosition.y);
             if (image.fillAmount < 1) s.AppendFormat(CultureInfo.InvariantCulture, " fill {0:F2}", image.fillAmount);
             s.Append('\n');
         }
