@@ -97,6 +97,12 @@ public static class Game
         for (int i = 0; i < skins.Length; i++) if (skins[i].enabled) s.Append(' ').Append(i);
         s.Append(", locked");
         for (int i = 0; i < skins.Length; i++) if (skins[i].transform.Find("Coin").gameObject.activeSelf) s.Append(' ').Append(i);
+        GameObject player = GameObject.FindWithTag("Player");
+        if (player != null)
+        {
+            s.Append(", hand");
+            foreach (Transform skin in Enumerable.Range(0, player.transform.childCount).Select(player.transform.GetChild)) if (skin.gameObject.activeSelf) s.Append(' ').Append(skin.name);
+        }
         return s.Append('\n').ToString();
     }
 

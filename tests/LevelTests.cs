@@ -1,21 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class LevelTests : Play
 {
-    // Takes every bill of the guillotine in play, holding only while the gauge shows time left.
-    static void Clear()
-    {
-        List<GameObject> bills = Manager._GuillotineCtrl.BornedMoney;
-        while (bills.Count > 0)
-        {
-            WaitForGauge(0.45f);
-            Game.Hold(0.5f);
-        }
-    }
-
     static Color Sign(int i)
     {
         return Find("Canvas/LittleLevelSign").transform.GetChild(i).GetComponent<Image>().color;

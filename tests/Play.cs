@@ -54,6 +54,16 @@ public abstract class Play : IDisposable
         for (int i = 0; i < 900 && (Gauge.fillAmount < fill || !Manager.IsStart); i++) Game.Wait(1 / 60f);
     }
 
+    // Takes every bill of the guillotine in play, holding only while the gauge shows time left.
+    protected static void Clear()
+    {
+        for (int i = 0; i < 40 && Manager._GuillotineCtrl.BornedMoney.Count > 0; i++)
+        {
+            WaitForGauge(0.45f);
+            Game.Hold(0.5f);
+        }
+    }
+
     protected void Started(params (string key, int value)[] saved)
     {
         Boot(saved);
