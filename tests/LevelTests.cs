@@ -29,10 +29,13 @@ public class LevelTests : Play
         Game.Wait(1.2f);
         Assert.True(small == null && knife == null);
         Assert.True(Manager.IsStart);
-        Assert.True(boss.transform.Find("Knife").localPosition.y < 4);
-        float lowest = 4;
-        for (int i = 0; i < 240; i++, Game.Wait(1 / 60f)) lowest = System.Math.Min(lowest, boss.transform.Find("Knife_01").localPosition.y);
-        Assert.True(lowest < 2.5f);
+        float lowest = 4, lowest01 = 4;
+        for (int i = 0; i < 240; i++, Game.Wait(1 / 60f))
+        {
+            lowest = System.Math.Min(lowest, boss.transform.Find("Knife").localPosition.y);
+            lowest01 = System.Math.Min(lowest01, boss.transform.Find("Knife_01").localPosition.y);
+        }
+        Assert.True(lowest < 2.5f && lowest01 < 2.5f);
         Clear();
         Game.Wait(1);
         Assert.Equal((Color)new Color32(73, 73, 73, 255), Sign(1));
