@@ -146,33 +146,19 @@ namespace DG.Tweening
         }
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            float from = 0;
-            return new Tweener(target, duration, () => from = target.position.y, p =>
-            {
-                Vector3 v = target.position;
-                v.y = Lerp(from, endValue, p);
-                target.position = v;
-            });
+            return MoveY(target, endValue, duration, () => target.position, v => target.position = v);
         }
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            float from = 0;
-            return new Tweener(target, duration, () => from = target.localPosition.y, p =>
-            {
-                Vector3 v = target.localPosition;
-                v.y = Lerp(from, endValue, p);
-                target.localPosition = v;
-            });
+            return MoveY(target, endValue, duration, () => target.localPosition, v => target.localPosition = v);
         }
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Quaternion from = Quaternion.identity, to = Quaternion.Euler(endValue);
-            return new Tweener(target, duration, () => from = target.rotation, p => target.rotation = p == 1 ? to : Quaternion.Slerp(from, to, p));
+            return Rotate(target, endValue, duration, () => target.rotation, q => target.rotation = q);
         }
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
-            Quaternion from = Quaternion.identity, to = Quaternion.Euler(endValue);
-            return new Tweener(target, duration, () => from = target.localRotation, p => target.localRotation = p == 1 ? to : Quaternion.Slerp(from, to, p));
+            return Rotate(target, endValue, duration, () => target.localRotation, q => target.localRotation = q);
         }
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
@@ -195,6 +181,22 @@ namespace DG.Tweening
             return Tweener.Kill(target);
         }
 
+        // Tweens the y of a position only, leaving x and z as they are.
+        static Tweener MoveY(Transform target, float endValue, float duration, Func<Vector3> get, Action<Vector3> set)
+        {
+            float from = 0;
+            return new Tweener(target, duration, () => from = get().y, p =>
+            {
+                Vector3 v = get();
+                v.y = Lerp(from, endValue, p);
+                set(v);
+            });
+        }
+        static Tweener Rotate(Transform target, Vector3 endValue, float duration, Func<Quaternion> get, Action<Quaternion> set)
+        {
+            Quaternion from = Quaternion.identity, to = Quaternion.Euler(endValue);
+            return new Tweener(target, duration, () => from = get(), p => set(p == 1 ? to : Quaternion.Slerp(from, to, p)));
+        }
         static float Lerp(float a, float b, float t)
         {
             return t == 1 ? b : t == 0 ? a : a + (b - a) * t;
