@@ -8,8 +8,7 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum InitializationFailureReason
@@ -22,12 +21,7 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
         PaymentDeclined,
-        DuplicateTransaction,
         Unknown
     }
 
@@ -59,11 +53,9 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
         public ProductDefinition(string id, ProductType type)
         {
             this.id = storeSpecificId = id;
-            this.type = type;
         }
     }
 

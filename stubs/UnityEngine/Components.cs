@@ -84,12 +84,8 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] points = new Vector3[2];
-        public void SetPosition(int index, Vector3 position)
-        {
-            if (index >= points.Length) Array.Resize(ref points, index + 1);
-            points[index] = position;
-        }
+        private readonly Vector3[] points = new Vector3[2];
+        public void SetPosition(int index, Vector3 position) { points[index] = position; }
     }
 
     public class ParticleSystem : Component
@@ -122,12 +118,11 @@ namespace UnityEngine
         }
     }
 
-    // Every collider is a box here: center and size in the object's own space.
+    // Every collider is a box here, of its size in the object's own space around its position.
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
         // The world box around the collider: its lowest and highest corner.
@@ -136,7 +131,7 @@ namespace UnityEngine
             Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = min * -1;
             for (int corner = 0; corner < 8; corner++)
             {
-                Vector3 local = center + Vector3.Scale(size * 0.5f, new Vector3((corner & 1) * 2 - 1, (corner & 2) - 1, (corner & 4) / 2 - 1));
+                Vector3 local = Vector3.Scale(size * 0.5f, new Vector3((corner & 1) * 2 - 1, (corner & 2) - 1, (corner & 4) / 2 - 1));
                 Vector3 p = transform.TransformPoint(local);
                 min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
                 max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));

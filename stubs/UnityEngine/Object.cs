@@ -20,7 +20,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
-        public override string ToString() { return name; }
 
         public static T Instantiate<T>(T original) where T : Object
         {

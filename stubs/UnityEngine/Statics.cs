@@ -17,7 +17,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Space = 32,
         A = 97,
         C = 99,
