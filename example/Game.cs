@@ -1,7 +1,6 @@
 // The start's part of the engine: runs the frames at 60 a second, presses keys and the screen,
 // clicks the UI buttons, sends the app to the background and back, and prints what the screen shows.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -68,7 +67,7 @@ public static class Game
     // The app goes to the background (true) or comes back (false).
     public static void Pause(bool paused)
     {
-        foreach (GameObject o in Object.FindObjectsOfType<MonoBehaviour>().Select(m => m.gameObject).Distinct().ToList())
+        foreach (GameObject o in Object.FindObjectsOfType<MonoBehaviour>().Select(m => m.gameObject).Distinct())
         {
             o.SendMessage("OnApplicationPause", paused);
         }
