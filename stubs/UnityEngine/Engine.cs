@@ -35,7 +35,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
         static readonly List<KeyValuePair<Action, long>> later = new List<KeyValuePair<Action, long>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         static long frame, order;
         static double now;
@@ -55,7 +55,7 @@ namespace UnityEngine
             for (bool any = true; any; )
             {
                 any = false;
-                foreach (MonoBehaviour m in Scripts())
+                foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>())
                 {
                     if (m.awoken && !m.started && m.enabled)
                     {
@@ -65,7 +65,7 @@ namespace UnityEngine
                 }
             }
             Physics();
-            foreach (MonoBehaviour m in Scripts())
+            foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Call(m, "Update");
             }
@@ -118,20 +118,6 @@ namespace UnityEngine
             sceneToLoad = -1;
         }
 
-        static List<MonoBehaviour> Scripts()
-        {
-            List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-            foreach (GameObject o in objects.ToArray())
-            {
-                if (!o.activeInHierarchy) continue;
-                foreach (Component c in o.components)
-                {
-                    if (c is MonoBehaviour m) scripts.Add(m);
-                }
-            }
-            return scripts;
-        }
-
         internal static void Awaken(GameObject go)
         {
             if (!go.activeInHierarchy) return;
@@ -150,7 +136,7 @@ namespace UnityEngine
         // exception is printed and the frame goes on.
         internal static bool Call(MonoBehaviour m, string name, params object[] args)
         {
-            string key = m.GetType().FullName + "." + name + "/" + args.Length;
+            (Type, string, int) key = (m.GetType(), name, args.Length);
             if (!methods.TryGetValue(key, out MethodInfo method))
             {
                 for (Type t = m.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -270,16 +256,11 @@ namespace UnityEngine
         // pair of enabled colliders, one of them a trigger, that start to overlap in this frame.
         static void Physics()
         {
-            List<Collider> colliders = new List<Collider>();
-            foreach (GameObject o in objects.ToArray())
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (!o.activeInHierarchy) continue;
-                foreach (Component c in o.components)
-                {
-                    if (c is Rigidbody body && !body.isKinematic) body.Move(Time.deltaTime);
-                    if (c is Collider collider && collider.enabled) colliders.Add(collider);
-                }
+                if (!body.isKinematic) body.Move(Time.deltaTime);
             }
+            List<Collider> colliders = new List<Collider>(Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.enabled));
             List<Vector3[]> bounds = colliders.ConvertAll(c => c.WorldBounds());
             HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
