@@ -59,10 +59,7 @@ public class LevelTests : Play
         Assert.Equal("$0", TextOf("Canvas/BestMoneyText"));
         Assert.Equal("Level-2", TextOf("Canvas/Level"));
         Assert.Equal("20", TextOf("Guillotine(Clone)/Tip/RestMoneyCountText"));
-        Clear();
-        Game.Wait(2.8f);
-        Clear();
-        Game.Wait(1);
+        ClearLevel();
         Assert.Equal("LEVEL-2\nCOMPLETE", TextOf("Canvas/SuccesePanel/SucceseTip"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(console.ToString(), "shows ad YOUR_INTERSTITIAL"));
     }

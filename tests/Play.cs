@@ -64,6 +64,15 @@ public abstract class Play : IDisposable
         }
     }
 
+    // Clears the small guillotine, then the boss once it is in place, up to the success screen.
+    protected static void ClearLevel()
+    {
+        Clear();
+        Game.Wait(2.8f);
+        Clear();
+        Game.Wait(1);
+    }
+
     protected void Started(params (string key, int value)[] saved)
     {
         Boot(saved);

@@ -29,10 +29,7 @@ public class StoreTests : Play
         Assert.Equal(PurchaseProcessingResult.Complete, result);
         Assert.True(PlayerPrefs.HasKey("NoAds"));
         Assert.True(Find("Canvas/StartPanel").transform.Find("NoAdSucceseTip").gameObject.activeSelf);
-        Clear();
-        Game.Wait(2.8f);
-        Clear();
-        Game.Wait(1);
+        ClearLevel();
         Assert.Equal("LEVEL-1\nCOMPLETE", TextOf("Canvas/SuccesePanel/SucceseTip"));
         Assert.DoesNotContain("[ads] shows ad", console.ToString());
     }
