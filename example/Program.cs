@@ -9,6 +9,7 @@ public static class Program
     public static void Main()
     {
         Game.Boot();
+        Engine.Step(); // the first frame runs as the scene opens, before any input
         string line;
         while ((line = Console.ReadLine()) != null)
         {
