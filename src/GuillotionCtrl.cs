@@ -113,10 +113,10 @@ public class GuillotionCtrl : MonoBehaviour
 			case 0 :
 				Knife.DOLocalMoveY(2.1f , 0.1f).SetLoops(2 , LoopType.Yoyo).SetEase(Ease.Linear);
 				Invoke("KnifeDowned", 0.1f);
-				// The countdown restarts 0.2 after the last strike has returned, and the next
+				// The countdown restarts 0.1 after the last strike has returned, and the next
 				// KnifeMove is scheduled to match that restart plus KnifeDownTime.
 				Invoke("KnifeDownTimeCount", 0.3f);
-				Invoke("KnifeMove", KnifeDownTime + 0.2f);
+				Invoke("KnifeMove", KnifeDownTime + 0.3f);
 				break;
 
 			case 1 :
@@ -125,7 +125,7 @@ public class GuillotionCtrl : MonoBehaviour
 				Invoke("KnifeDowned", 0.1f);
 				Invoke("KnifeDowned", 0.5f);
 				Invoke("KnifeDownTimeCount", 0.7f);
-				Invoke("KnifeMove", KnifeDownTime + 0.6f);
+				Invoke("KnifeMove", KnifeDownTime + 0.7f);
 				break;
 
 			case 2 :
@@ -136,7 +136,7 @@ public class GuillotionCtrl : MonoBehaviour
 				Invoke("KnifeDowned", 0.5f);
 				Invoke("KnifeDowned", 0.9f);
 				Invoke("KnifeDownTimeCount", 1.1f);
-				Invoke("KnifeMove", KnifeDownTime + 1.0f);
+				Invoke("KnifeMove", KnifeDownTime + 1.1f);
 				break;
 		}
 	}
