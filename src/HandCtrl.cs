@@ -374,8 +374,8 @@ public class HandCtrl : MonoBehaviour
         Hand.parent = null;
         Hand.GetComponent<BoxCollider>().enabled = true;
         Hand.GetComponent<Rigidbody>().isKinematic = false;
-        // Uses the sum of the two positions, not their difference, as the launch direction.
-        Vector3 _forceDir = (GameObject.Find("HandFlyPos").transform.position + Hand.transform.position).normalized;
+        // Launched from the hand towards HandFlyPos.
+        Vector3 _forceDir = (GameObject.Find("HandFlyPos").transform.position - Hand.transform.position).normalized;
         Hand.GetComponent<Rigidbody>().AddForce( _forceDir * 400);
         Hand.GetComponent<Rigidbody>().AddTorque(Vector3.back * 200);
 
