@@ -167,6 +167,8 @@ public class Manager : MonoBehaviour {
 	void Start () {
         _HandCtrl = GameObject.FindWithTag("Player").GetComponent<HandCtrl>();
 		BornNewCuillotine();
+        //开始界面显示时不自动开始，等待开始按钮
+        CancelInvoke("StartGame");
         SuccesePanel = transform.Find("SuccesePanel").gameObject;
         //胜利文本
         SucceseTip = SuccesePanel.transform.Find("SucceseTip").GetComponent<Text>();

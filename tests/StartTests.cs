@@ -11,9 +11,10 @@ public class StartTests : Play
         Assert.Equal("Best $900", TextOf("Canvas/BestMoneyText"));
         Assert.Equal("20", TextOf("Guillotine(Clone)/Tip/RestMoneyCountText"));
         Game.Wait(1);
-        Assert.True(Manager.IsStart);
+        Assert.False(Manager.IsStart);
         Game.Click("StartButton");
         Game.Wait(0.2f);
+        Assert.True(Manager.IsStart);
         Assert.False(Find("Canvas").transform.Find("StartPanel").gameObject.activeSelf);
         Assert.Equal("Level-3", TextOf("Canvas/Level"));
     }
