@@ -432,9 +432,8 @@ public class Manager : MonoBehaviour {
             ReviveTime = 5f;
             ReviveTip.fillAmount = 1;
             IsWaitRevive = true;
-            int Wh = (_HandCtrl.GetedMoney.Count);
-            float num = (float)Wh / (60+(LevelID / 5) * 5) * 100;
-            LevelCompleteTip.text = "LEVEL-" + LevelID + "\n" + ((int)num).ToString() + "% Complete";
+            float Percent = (float)_HandCtrl.GetedMoney.Count / (60+(LevelID / 5) * 5) * 100;
+            LevelCompleteTip.text = "LEVEL-" + LevelID + "\n" + ((int)Percent).ToString() + "% Complete";
             RestartPanel.SetActive(false);
         }
         else
