@@ -50,12 +50,12 @@ public class GuillotineBoss : GuillotionCtrl {
         // Integer division steps the count every 5 levels: level 0 to 4 gives 40, level 5 to 9
         // gives 50, level 12 gives 60.
         MoneyCount = 40 + Manager._Manager.LevelID / 5 * 10;
-        // b is the size of the first stack and mid is the cumulative end of the second, so the
-        // three stacks always add up to MoneyCount. With 40: b in 0 to 19, mid in 20 to 39, last
-        // stack from 1 to 20.
-        int b = Random.Range(0, MoneyCount / 2);
-        int mid = Random.Range(MoneyCount / 2, MoneyCount);
-        for (int i = 0; i < b; i++)
+        // moneyNum1 is the size of the first stack and moneyNum2 is the cumulative end of the
+        // second, so the three stacks always add up to MoneyCount. With 40: moneyNum1 in 0 to 19,
+        // moneyNum2 in 20 to 39, last stack from 1 to 20.
+        int moneyNum1 = Random.Range(0, MoneyCount / 2);
+        int moneyNum2 = Random.Range(MoneyCount / 2, MoneyCount);
+        for (int i = 0; i < moneyNum1; i++)
         {
             GameObject money = Instantiate(Manager._Manager.MoneyPrefab);
             money.transform.SetParent(this.transform);
@@ -78,7 +78,7 @@ public class GuillotineBoss : GuillotionCtrl {
             // refers to the same note.
             BornedMoneyPos.Add(money.transform.localPosition);
         }
-        for (int i = 0; i < mid - b; i++)
+        for (int i = 0; i < moneyNum2 - moneyNum1; i++)
         {
             GameObject money = Instantiate(Manager._Manager.MoneyPrefab);
             money.transform.SetParent(this.transform);
@@ -97,7 +97,7 @@ public class GuillotineBoss : GuillotionCtrl {
             BornedMoney.Add(money);
             BornedMoneyPos.Add(money.transform.localPosition);
         }
-        for (int i = 0; i < MoneyCount - mid; i++)
+        for (int i = 0; i < MoneyCount - moneyNum2; i++)
         {
             GameObject money = Instantiate(Manager._Manager.MoneyPrefab);
             money.transform.SetParent(this.transform);
@@ -124,12 +124,12 @@ public class GuillotineBoss : GuillotionCtrl {
         {
             base.KnifeMove();//来源: GuillotionCtrl,特效播放
             // Picks 0 to 2 extra knife bobs, capped by RandomAnim from the base class.
-            int i = Random.Range(0, 3);//每次听到声音的次数不一样，为的是给玩家一个难度提示，比如说边数越多，提示难度越大
-            if (i > RandomAnim)
+            int RandomAnim_01 = Random.Range(0, 3);//每次听到声音的次数不一样，为的是给玩家一个难度提示，比如说边数越多，提示难度越大
+            if (RandomAnim_01 > RandomAnim)
             {
-                i = RandomAnim;
+                RandomAnim_01 = RandomAnim;
             }
-            switch (i)//这三种振动次数不一致，是为了让时间差有那么一点点不一样，但是差距比较小，基本上位置箭头到最底下的时候是没有时间差的。但是时间差缩小了之后，玩家能够提前做操作
+            switch (RandomAnim_01)//这三种振动次数不一致，是为了让时间差有那么一点点不一样，但是差距比较小，基本上位置箭头到最底下的时候是没有时间差的。但是时间差缩小了之后，玩家能够提前做操作
             {
                 case 0://根据这个次数播放声音，排除时间差因素
                     // Each bob rises to local y 2.1 and back in 0.2 s; the later bobs start 0.4 s
