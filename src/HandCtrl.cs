@@ -128,14 +128,14 @@ public class HandCtrl : MonoBehaviour
     private void HandMoveForword()
     {
         transform.DOMove(MovePos, 0.05f).SetEase(Ease.Linear);
-        // Random.Range with int bounds excludes 3; a == 2 leaves the rotation unchanged for this
-        // stroke.
-        int a = Random.Range(0, 3);
-        if (a == 0)
+        // Random.Range with int bounds excludes 3; _RotateType == 2 leaves the rotation unchanged
+        // for this stroke.
+        int _RotateType = Random.Range(0, 3);
+        if (_RotateType == 0)
         {            
             transform.DOLocalRotate(new Vector3(0, -127, 0), 0.05f).SetEase(Ease.Linear);
         }
-        else if (a == 1)
+        else if (_RotateType == 1)
         {          
             transform.DOLocalRotate(new Vector3(0, -109, 0), 0.05f).SetEase(Ease.Linear);
         }
